@@ -38,7 +38,7 @@ public class Enemy_GravityAndJump : MonoBehaviour
         JumpCalculation();
     }
 
-    private void FixedLateUpdate()
+    private void FixedUpdate()
     {
         rb2D.velocity = newVelocity;
     }

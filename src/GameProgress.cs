@@ -67,8 +67,15 @@ public class GameProgress : MonoBehaviour
 
 
 
-		// healthManagerP2 and UIPlayer2 are never assigned in the code shown, so these checks and
-		// the join branch depend on them being set elsewhere.
+		// Player 2 and its interface are found when the scene has them, and hidden until player 2
+		// joins; a scene without them stays one-player.
+		GameObject player2 = GameObject.Find("Player_2");
+		if (player2 != null)
+		{
+			healthManagerP2 = player2.GetComponentInChildren<HealthManager>();
+			p2_Pos = healthManagerP2.GetComponent<Transform>();
+		}
+		UIPlayer2 = GameObject.Find("UIPlayer2");
 		if (healthManagerP2 != null)
 			healthManagerP2.gameObject.SetActive (false);
 

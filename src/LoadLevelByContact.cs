@@ -16,8 +16,8 @@ public class LoadLevelByContact : MonoBehaviour
     }
     void LoadLevel()
     {
-        // The entry position passes to the next scene through PlayerPrefs.
-        PlayerPrefs.SetInt("EntryPos", EnterPos);
+        // The entry position passes to the next scene through the shared TemporaryData.
+        Resources.Load<TemporaryData>("ScriptableObjects/TemporaryData").EntryPoint = EnterPos;
         SceneManager.LoadScene(LevelName);
     }
 }

@@ -28,11 +28,11 @@ public class MainMenu : MonoBehaviour
     }
     
     /// <summary>
-    /// Stores the entry position in PlayerPrefs, then loads by build index.
+    /// Stores the entry position in TemporaryData, then loads by build index.
     /// </summary>
     public void LoadScene(int _number, int _enterPos)
     {
-        PlayerPrefs.SetInt("EntryPos",_enterPos);
+        Resources.Load<TemporaryData>("ScriptableObjects/TemporaryData").EntryPoint = _enterPos;
         SceneManager.LoadScene(_number);
     }
 

@@ -591,6 +591,7 @@ public class Platformer2DUserControl : MonoBehaviour
             {
                 m_playerShoot.SwordMechanik(AttackInput, m_Crouch);
                 m_playerShoot.ShootMechanik(AttackInput, AimInput);
+                m_playerShoot.SecondaryAttack(SecondaryAttackInput);
             }
 
             RaycastHit2D hitVertical = Physics2D.Raycast(transform.position, Vector2.up, 1f, WhatIsLadder);

@@ -13,6 +13,11 @@ public class SaveViaCheckpoint : MonoBehaviour
     void Start()
     {
         controls = GetComponent<Platformer2DUserControl>();
+        // The save menu is the object that holds ShowSaveStates; it must be active in the scene
+        // to be found and is hidden here.
+        showSaveStates = FindObjectOfType<ShowSaveStates>();
+        saveMenu = showSaveStates.gameObject;
+        saveMenu.SetActive(false);
     }
 
     // Update is called once per frame
