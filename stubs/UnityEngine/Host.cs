@@ -33,7 +33,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
-            objects.Clear(); pendingStart.Clear(); pendingDestroy.Clear(); coroutines.Clear(); invocations.Clear();
+            objects.Clear(); deferred.Clear(); building = 0; pendingStart.Clear(); pendingDestroy.Clear(); coroutines.Clear(); invocations.Clear();
             scenes.Clear(); sceneToLoad = null; activeScene = ""; activeSceneIndex = -1;
             frameTime = 0; fixedSteps = 0; QuitRequested = false;
             Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Resources.UnloadAll(); Physics2D.Reset(); Debug.Flush();
@@ -50,6 +50,24 @@ namespace UnityEngine
         /// <summary>Registers a scene builder; build indices follow the order of registration.</summary>
         public static void AddScene(string name, Action build) { scenes.Add(new KeyValuePair<string, Action>(name, build)); }
 
+        static readonly List<Component> deferred = new List<Component>();
+        static int building;
+
+        /// <summary>
+        /// Builds objects as a scene load does: every object the builder activates is active
+        /// before the first Awake runs, so Awake finds the others.
+        /// </summary>
+        public static void Build(Action build)
+        {
+            building++;
+            try { build(); }
+            finally { building--; }
+            if (building > 0) return;
+            Component[] batch = deferred.ToArray();
+            deferred.Clear();
+            foreach (Component c in batch) if (!c.destroyed && c.go.activeInHierarchy) Awaken(c);
+        }
+
         /// <summary>Loads a registered scene at once, as the engine does at the end of a frame.</summary>
         public static void LoadScene(string name)
         {
@@ -60,7 +78,7 @@ namespace UnityEngine
             objects.RemoveAll(o => o.destroyed);
             activeScene = name;
             activeSceneIndex = index;
-            scenes[index].Value();
+            Build(scenes[index].Value);
         }
 
         internal static string SceneName(int buildIndex)
@@ -145,6 +163,7 @@ namespace UnityEngine
         internal static void Awaken(Component c)
         {
             if (!(c is MonoBehaviour mb) || mb.destroyed) return;
+            if (building > 0) { deferred.Add(c); return; }
             if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake"); }
             if (mb.enabled && mb.go.activeInHierarchy && !mb.destroyed) { Call(mb, "OnEnable"); if (!mb.started) pendingStart.Add(mb); }
         }
