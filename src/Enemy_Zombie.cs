@@ -27,13 +27,7 @@ public class Enemy_Zombie : MonoBehaviour
         {
             platformerCharacter2D.SimpleMove(-speed);
         }
-        if (sensorBox != null && sensorBox.WallDetected)
-        {
-            platformerCharacter2D.Flip();
-            // Cleared so the turn happens once per wall; the sensor sets it again if a wall is
-            // still there after turning.
-            sensorBox.WallDetected = false;
-        }
+        if (sensorBox.WallDetected) platformerCharacter2D.Flip();
     }
 
     void GetReferences()
