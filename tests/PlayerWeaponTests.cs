@@ -169,12 +169,12 @@ public class PlayerWeaponTests
     public void Musket_GunTypesSingleSprayAndLine()
     {
         Player spray = Fire(Ready(1));
-        float[] angles = Bullets().Select(b => { Vector2 v = b.GetComponent<Rigidbody2D>().velocity; return Mathf.Round(Mathf.Atan2(v.y, v.x) * Mathf.Rad2Deg); }).OrderBy(a => a).ToArray();
+        float[] angles = Bullets().Select(b => { Vector2 v = b.GetComponent<Rigidbody2D>().velocity; return System.MathF.Round(Mathf.Atan2(v.y, v.x) * Mathf.Rad2Deg); }).OrderBy(a => a).ToArray();
         Assert.Equal(new float[] { -20, 0, 20 }, angles);
         Assert.Equal(2, spray.Ammo.normalBullets);
         Player line = Fire(Ready(2));
         GameObject[] bullets = Bullets();
-        Assert.Equal(new[] { 0.8f, 1.8f, 2.8f }, bullets.Select(b => Mathf.Round(b.transform.position.x * 10) / 10).OrderBy(x => x));
+        Assert.Equal(new[] { 0.8f, 1.8f, 2.8f }, bullets.Select(b => System.MathF.Round(b.transform.position.x * 10) / 10).OrderBy(x => x));
         Assert.All(bullets, b => Assert.True(b.GetComponent<Rigidbody2D>().velocity == new Vector2(10, 0)));
         Assert.Equal(2, line.Ammo.normalBullets);
     }
@@ -192,7 +192,7 @@ public class PlayerWeaponTests
         foreach ((float degrees, Sprite sprite) in new[] { (5f, arm.Arm_Mid), (15f, arm.Arm_Down), (30f, arm.Arm_VeryDown), (-25f, arm.Arm_Up) })
         {
             // The camera sits at (0, 1) with 108 pixels a unit; the gun at (0.3, 1.6).
-            float y = 0.6f + 3 * System.MathF.Tan(degrees * Mathf.Deg2Rad);
+            float y = 0.6f + 3 * System.MathF.Tan(degrees / Mathf.Rad2Deg);
             Input.mousePosition = new Vector3(960 + 3.3f * 108, 540 + y * 108, 0);
             Host.Run(0.06f);
             Assert.Same(sprite, arm.GetComponent<SpriteRenderer>().sprite);

@@ -275,7 +275,7 @@ public class PresentationTests
         {
             g.SendMessage("OnMouseEventFromFungus");
             Color c = g.GetComponent<SpriteRenderer>().color;
-            Assert.InRange(Mathf.Max(c.r, Mathf.Max(c.g, c.b)), 0.7f, 0.9f);
+            Assert.InRange(System.Math.Max(c.r, System.Math.Max(c.g, c.b)), 0.7f, 0.9f);
             seen.Add(c);
         }
         Assert.Equal(3, seen.Distinct().Count());

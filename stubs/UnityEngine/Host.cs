@@ -36,7 +36,7 @@ namespace UnityEngine
             objects.Clear(); deferred.Clear(); building = 0; pendingStart.Clear(); pendingDestroy.Clear(); coroutines.Clear(); invocations.Clear();
             scenes.Clear(); sceneToLoad = null; activeScene = ""; activeSceneIndex = -1;
             frameTime = 0; fixedSteps = 0; QuitRequested = false;
-            Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Resources.UnloadAll(); Physics2D.Reset(); Debug.Flush();
+            Time.Reset(); Input.Reset(); Resources.UnloadAll(); Physics2D.Reset(); Debug.Flush();
         }
 
         /// <summary>Builds an object that is not in the scene: a prefab for Instantiate.</summary>

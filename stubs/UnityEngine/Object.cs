@@ -187,7 +187,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb && go.activeInHierarchy && mb.awoken) Host.EnabledChanged(mb);
             }
         }
-        public bool isActiveAndEnabled { get { return isEnabled && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -230,7 +229,7 @@ namespace UnityEngine
     }
 
     /// <summary>Position, rotation and scale, with world values from the parent chain.</summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Vector3 localPos = Vector3.zero, localScl = Vector3.one;
         Quaternion localRot = Quaternion.identity;
@@ -244,9 +243,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
         public Transform root { get { return parentTransform is null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.GetEnumerator(); }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {

@@ -7,9 +7,9 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum ForceMode2D { Force, Impulse }
-    public enum RigidbodySleepMode2D { NeverSleep, StartAwake, StartAsleep }
+    public enum RigidbodySleepMode2D { NeverSleep, StartAwake }
     [Flags]
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3 }
 
     public struct LayerMask
     {
@@ -68,7 +68,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
@@ -103,7 +102,7 @@ namespace UnityEngine
                 if (tMin < bestT)
                 {
                     bestT = tMin;
-                    best = new RaycastHit2D { collider = c, point = origin + d * tMin, distance = tMin };
+                    best = new RaycastHit2D { collider = c, point = origin + d * tMin };
                 }
             }
             return best;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, not the engine: time, input, logging, application, scenes,
-// resources, JSON, player preferences and the inspector attributes the scripts use.
+// resources, JSON and the inspector attributes the scripts use.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -101,14 +101,6 @@ namespace UnityEngine
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
         public static void LoadLevel(int index) { SceneManagement.SceneManager.LoadScene(index); }
         public static void Quit() { Host.QuitRequested = true; }
-    }
-
-    public static class PlayerPrefs
-    {
-        static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        public static void SetInt(string key, int value) { ints[key] = value; }
-        public static int GetInt(string key, int defaultValue = 0) { return ints.TryGetValue(key, out int v) ? v : defaultValue; }
-        public static void DeleteAll() { ints.Clear(); }
     }
 
     /// <summary>Loads the assets shipped under the game's Resources folder (copied beside the program), once each.</summary>
