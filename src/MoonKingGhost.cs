@@ -31,7 +31,7 @@ public class MoonKingGhost : MonoBehaviour
 
     Vector3 Destination;
 
-    int LastDeadOne;
+    int LastDeadOne = -1;
 
 
     public ParticleSystem particleSystem;
