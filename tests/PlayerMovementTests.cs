@@ -13,8 +13,6 @@ public class PlayerMovementTests
         return p;
     }
 
-    static void Press(string button) { Input.SetButton(button, true); Host.Step(); Input.SetButton(button, false); }
-
     static void MoveTo(Player p, float x, float y) { p.Character.transform.position = new Vector3(x, y, 0); }
 
     static void Near(float x, float y, Player p, float tolerance = 0.01f)
@@ -45,7 +43,7 @@ public class PlayerMovementTests
         Assert.Equal(0, p.Body.velocity.x);
         Input.SetAxis(V, 0);
         Input.SetAxis(H, 0);
-        Press(Jump);
+        Scene.Press(Jump);
         Host.Step();
         Assert.Equal(8, p.Body.velocity.y, 3);
         Assert.Contains("Jump", p.Animator.triggers);
@@ -56,7 +54,7 @@ public class PlayerMovementTests
     public void Landing_LocksOutAJumpAndWalkAskedForMeanwhile()
     {
         Player p = Ready();
-        Press(Jump);
+        Scene.Press(Jump);
         Host.Step();
         MoveTo(p, 0, 3);
         Host.Run(0.4f);
@@ -67,14 +65,14 @@ public class PlayerMovementTests
         Assert.Contains("Landing", p.Animator.triggers);
         Assert.DoesNotContain("Jump", p.Animator.triggers);
         Input.SetAxis(H, 1);
-        Press(Jump);
+        Scene.Press(Jump);
         Host.Run(0.1f);
         Assert.Equal(0, p.Body.velocity.x);
         Assert.Equal(0, p.Body.velocity.y);
         Assert.DoesNotContain("Jump", p.Animator.triggers);
         Host.Run(0.1f);
         Assert.Equal(0.2f, p.Body.velocity.x, 3);
-        Press(Jump);
+        Scene.Press(Jump);
         Host.Step();
         Assert.Equal(8, p.Body.velocity.y, 3);
     }
@@ -87,7 +85,7 @@ public class PlayerMovementTests
             Player p = Ready();
             MoveTo(p, 0, 3);
             Host.Run(wait);
-            Press(Jump);
+            Scene.Press(Jump);
             Host.Step();
             Assert.Equal(jump, p.Body.velocity.y, 3);
         }
@@ -98,7 +96,7 @@ public class PlayerMovementTests
     {
         Player p = Ready();
         p.Character.Add<BetterJump>();
-        Press(Jump);
+        Scene.Press(Jump);
         Host.Step();
         Assert.Equal(1, p.Body.gravityScale);
         p.Body.velocity = new Vector2(0, -3);

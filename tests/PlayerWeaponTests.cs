@@ -17,8 +17,6 @@ public class PlayerWeaponTests
         return p;
     }
 
-    static void Press(string button) { Input.SetButton(button, true); Host.Step(); Input.SetButton(button, false); }
-
     static GameObject[] Bullets() => GameObject.FindGameObjectsWithTag("Bullet");
 
     static LivingThing Enemy(float x, float y, int health, bool body = false)
@@ -40,7 +38,7 @@ public class PlayerWeaponTests
         Host.Run(0.04f);
         Assert.True(p.Shoot.GetIsAiming());
         Assert.True(p.Gun.activeSelf);
-        Press(Attack);
+        Scene.Press(Attack);
         return p;
     }
 
@@ -49,7 +47,7 @@ public class PlayerWeaponTests
     {
         Player p = Ready();
         LivingThing a = Enemy(1.2f, 1.2f, 3), b = Enemy(1.2f, 1.6f, 1), behind = Enemy(-1.2f, 1.2f, 3);
-        Press(Attack);
+        Scene.Press(Attack);
         Assert.Contains("SwordAtk", p.Animator.triggers);
         Assert.Equal(95, p.Stamina.CurrentStamina);
         Host.Step();
@@ -70,7 +68,7 @@ public class PlayerWeaponTests
         for (int i = 0; i < 5; i++)
         {
             states[i] = p.Shoot.StateOfSword;
-            Press(Attack);
+            Scene.Press(Attack);
             sent[i] = p.Animator.GetInteger("StateOfSword");
             Host.Run(0.3f);
         }
@@ -83,11 +81,11 @@ public class PlayerWeaponTests
     {
         Player p = Ready();
         LivingThing low = Enemy(1.2f, 0.3f, 3);
-        Press(Attack);
+        Scene.Press(Attack);
         Host.Run(0.4f);
         Assert.Equal(3, low.Health);
         Input.SetAxis(V, -1);
-        Press(Attack);
+        Scene.Press(Attack);
         Assert.Equal(new Vector3(0.8f, -0.4f, 0), p.Sword.transform.localPosition);
         Assert.Equal(0, p.Shoot.StateOfSword);
         Host.Step();
@@ -102,17 +100,17 @@ public class PlayerWeaponTests
         Player p = Ready();
         p.Character.transform.position = new Vector3(0, 3, 0);
         Host.Step();
-        Press(Attack);
+        Scene.Press(Attack);
         Assert.Equal(15, p.Body.velocity.y, 3);
         Assert.Contains("SwordAtk", p.Animator.triggers);
         p.Animator.ResetTrigger("SwordAtk");
         Host.Run(0.3f);
-        Press(Attack);
+        Scene.Press(Attack);
         Assert.DoesNotContain("SwordAtk", p.Animator.triggers);
         Assert.Equal(15, p.Body.velocity.y, 3);
         p.Character.transform.position = new Vector3(0, 1, 0);
         Host.Step();
-        Press(Attack);
+        Scene.Press(Attack);
         Assert.Contains("SwordAtk", p.Animator.triggers);
         Assert.Equal(1, p.Shoot.StateOfSword);
     }
@@ -128,7 +126,7 @@ public class PlayerWeaponTests
         Assert.False(p.Ammo.isLoaded);
         Assert.Equal(98, p.Stamina.CurrentStamina);
         Host.Run(0.2f);
-        Press(Attack);
+        Scene.Press(Attack);
         Assert.True(p.Shoot.isReloading);
         Assert.True(p.Shoot.ReloadText.enabled);
         Host.Run(1.3f);
@@ -139,12 +137,12 @@ public class PlayerWeaponTests
         Assert.True(p.Ammo.isLoaded);
         Assert.False(p.Shoot.ReloadText.enabled);
         Host.Step();
-        Press(Attack);
+        Scene.Press(Attack);
         Assert.Equal(2, Bullets().Length);
         Assert.Equal(1, p.Ammo.normalBullets);
         Input.SetAxis("Left Trigger", 0);
         Host.Run(0.2f);
-        Press(Bomb);
+        Scene.Press(Bomb);
         Assert.True(Assert.Single(Bombs()).transform.position == new Vector3(0.8f, 1.6f, 0));
     }
 
@@ -155,12 +153,12 @@ public class PlayerWeaponTests
         MessageOnScreen message = Object.FindObjectOfType<MessageOnScreen>();
         Assert.Equal(0, p.Ammo.normalBullets);
         Host.Run(0.2f);
-        Press(Attack);
+        Scene.Press(Attack);
         Assert.Equal("No Powder Charge!", message.textObj.text);
         Assert.True(message.textObj.enabled);
         Assert.False(p.Shoot.isReloading);
         Host.Run(0.2f);
-        Press(Attack);
+        Scene.Press(Attack);
         Assert.Single(Bullets());
         Assert.False(p.Ammo.isLoaded);
     }
@@ -221,9 +219,9 @@ public class PlayerWeaponTests
     {
         Player p = Ready();
         LivingThing target = Enemy(1.5f, 1.6f, 5, body: true);
-        Press(Bomb);
+        Scene.Press(Bomb);
         Host.Run(0.1f);
-        Press(Bomb);
+        Scene.Press(Bomb);
         Assert.Equal(2, Bombs().Length);
         p.Character.transform.position = new Vector3(-6, 1, 0);
         Host.Run(0.7f);
@@ -234,7 +232,7 @@ public class PlayerWeaponTests
         Assert.Equal(1, target.Health);
         Input.SetButton(Aim, true);
         Host.Step();
-        Press(Bomb);
+        Scene.Press(Bomb);
         Assert.Empty(Bombs());
     }
 }
