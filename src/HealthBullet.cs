@@ -14,9 +14,6 @@ public class HealthBullet : MonoBehaviour {
     // Use this for initialization
     void Start () 
     {
-        // Finds only the first HealthManager in the scene, so healing always goes to that one,
-        // whichever player touches the pickup.
-        healthManager = FindObjectOfType<HealthManager>();    
 	}
 
 	// Update is called once per frame
@@ -47,6 +44,7 @@ public class HealthBullet : MonoBehaviour {
         {
             if (justHEalth)
             {
+                healthManager = _other.GetComponent<HealthManager>();
                 // At full health the pickup stays in place and only shows a message, so it can
                 // still be collected later.
                 if (healthManager.Health < healthManager.MaxHealth)

@@ -163,6 +163,11 @@ public class HealthManager : MonoBehaviour
 
     }
 
+    public bool GetGodMode()
+    {
+        return GodMode;
+    }
+
     public void ShowDeadMenu()
     {
         deadMenu.gameObject.SetActive(true);

@@ -415,10 +415,11 @@ public class Platformer2DUserControl : MonoBehaviour
     public void ApplyDamage(Vector3 _PosDamage)
     {
         // Damage is ignored during invincibility frames, god mode and the 0.5 s knockback window.
-        if (!healthManager.InvincibleFrame && !GodMode && !DamageFly)
+        if (!healthManager.InvincibleFrame && !healthManager.GetGodMode() && !DamageFly)
         {
             m_playerShoot.StopReloading();
-            gameProgress.ResetCombo();
+            if (gameProgress != null)
+                gameProgress.ResetCombo();
             if (cameraShake != null)
                 cameraShake.shakeDuration = 0.4f;
             m_Character.StopMovement();
@@ -598,6 +599,8 @@ public class Platformer2DUserControl : MonoBehaviour
             // Pressing down over a permeable platform within 1.25 units disables its GameObject so
             // the player falls through. It is re-enabled on any later frame with no ladder above
             // the player.
+            if (hitVertical.collider == null && lastPermeablePlatform != null)
+                lastPermeablePlatform.SetActive(true);
             RaycastHit2D hitObstacleDown = Physics2D.Raycast(transform.position, Vector2.down, 1.25f, WhatIsPermeableGround);
             if (hitObstacleDown.collider != null)
             {
@@ -646,12 +649,6 @@ public class Platformer2DUserControl : MonoBehaviour
                     animator.SetTrigger("AtLadder");
                     AtLadder = true;      
                 }
-            }
-            else
-            {
-                if (lastPermeablePlatform != null) 
-                    lastPermeablePlatform.SetActive(true);
-     
             }
             if(AtLadder)
             {

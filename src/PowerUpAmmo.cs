@@ -7,7 +7,6 @@ public class PowerUpAmmo : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        bulletManager = FindObjectOfType<BulletManager>();
 
     }
 
@@ -18,12 +17,13 @@ public class PowerUpAmmo : MonoBehaviour
     }
 
     /// <summary>
-    /// Requires a BulletManager in the scene.
+    /// Requires a BulletManager on the player that enters.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
         if(collision.tag == "Player")
         {
+            bulletManager = collision.GetComponent<BulletManager>();
             // The pickup is consumed only below maxBullets. Otherwise it stays in place and shows
             // the full-ammo message.
             if (bulletManager.normalBullets < bulletManager.maxBullets)

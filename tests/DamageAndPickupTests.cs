@@ -254,7 +254,7 @@ public class DamageAndPickupTests
     }
 
     [Fact]
-    public void GodMode_OnF9_BulletsNoLongerHurt()
+    public void GodMode_OnF9_BulletsNoLongerHurtOrKnockBack()
     {
         Player p = Hero();
         Bullet b = Fire(0, 1);
@@ -265,9 +265,11 @@ public class DamageAndPickupTests
         Host.Step();
         Assert.Equal("God Mode", Msg(p));
         b = Fire(0, 1);
+        p.Body.velocity = Vector2.zero;
         Host.Step();
         Assert.True(!b);
         Assert.Equal(1, p.Health.Health);
+        Assert.True(p.Body.velocity == Vector2.zero);
     }
 
     [Fact]
@@ -297,5 +299,9 @@ public class DamageAndPickupTests
         Assert.Equal("Max Powder Charges", Msg(p));
         Assert.Equal(6, p.Ammo.normalBullets);
         Assert.Equal(new[] { "heart", "heart", "ammo", "ammo" }, p.Character.GetComponent<AudioSource>().played.Where(c => c).Select(c => c.name));
+        Player p2 = Scene.BuildPlayer("Player_2", new Vector3(10, 1, 0), "Player2_");
+        Host.Step();
+        Assert.True(!Put(heart, 10) && !Put<PowerUpAmmo>(a => a.Bullets = 1, 10));
+        Assert.Equal((4, 4, 5, 6), (p2.Health.Health, p2.Ammo.normalBullets, p.Health.Health, p.Ammo.normalBullets));
     }
 }

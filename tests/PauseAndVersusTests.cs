@@ -139,6 +139,9 @@ public class PauseAndVersusTests
         Press("Player1_Jump");
         Assert.Equal((true, new Vector3(-5, 1, 0)), (p1.Character.activeSelf, p1.Character.transform.position));
         Assert.Equal((2, 5, false, 2), (p1.Health.Health, p1.Ammo.normalBullets, p1.Health.isDead, vs.LivesP1));
+        Object.Instantiate(p2.BulletPrefab, new Vector3(-4.8f, 1, 0), Quaternion.identity);
+        Host.Step();
+        Assert.True(p1.Health.Health == 1 && p1.Body.velocity.x < 0);
     }
 
     [Fact]

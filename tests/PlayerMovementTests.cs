@@ -167,6 +167,14 @@ public class PlayerMovementTests
     public void Job03_LaddersAndDropThroughPlatforms()
     {
         Player p = Ready();
+        GameObject plank = Scene.Block("Plank", new Vector3(8, 3.5f, 0), new Vector2(2, 1), Scene.PermeableLayer);
+        MoveTo(p, 8, 5);
+        Input.SetAxis(V, -1);
+        Host.Run(0.04f);
+        Assert.False(plank.activeSelf);
+        MoveTo(p, 8, 1);
+        Host.Step();
+        Assert.True(plank.activeSelf);
         Ladder(5);
         MoveTo(p, 3.2f, 1);
         Input.SetAxis(V, 1);

@@ -31,11 +31,10 @@ public class PlayerWeaponTests
 
     static GameObject[] Bombs() => GameObject.FindGameObjectsWithTag("Bomb");
 
-    // Aims with the left trigger: with the aim button held, attack after a shot swings the sword.
     static Player Fire(Player p)
     {
-        Input.SetAxis("Left Trigger", 1);
-        Host.Run(0.04f);
+        Input.SetButton(Aim, true);
+        Host.Step();
         Assert.True(p.Shoot.GetIsAiming());
         Assert.True(p.Gun.activeSelf);
         Scene.Press(Attack);
@@ -140,7 +139,7 @@ public class PlayerWeaponTests
         Scene.Press(Attack);
         Assert.Equal(2, Bullets().Length);
         Assert.Equal(1, p.Ammo.normalBullets);
-        Input.SetAxis("Left Trigger", 0);
+        Input.SetButton(Aim, false);
         Host.Run(0.2f);
         Scene.Press(Bomb);
         Assert.True(Assert.Single(Bombs()).transform.position == new Vector3(0.8f, 1.6f, 0));
