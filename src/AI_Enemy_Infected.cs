@@ -5,15 +5,14 @@ public class AI_Enemy_Infected : AI_Enemy
     public AttackBox attackBoxRight, attackBoxLeft;
 
     /// <summary>
-    /// Never assigned in the code shown, so it is 0 when passed to the attack boxes.
+    /// Taken from the Enemy_Manager at Start and passed to the attack boxes.
     /// </summary>
     int Damage;
     Enemy_Manager eM;
     AI_Sensors aiSensors; 
 
     /// <summary>
-    /// Only Movement changes anything here; no code shown sets Attack_Anticipation or Attack, so
-    /// those branches depend on outside calls.
+    /// Follows the Enemy_Manager's state by name each frame (StartAttack, DealDamage, ReturnToMove).
     /// </summary>
     enum EnemyStates { Movement, GetHit, Attack, Locked, Attack_Anticipation, Dead, Ready}
     /// <summary>
@@ -26,6 +25,7 @@ public class AI_Enemy_Infected : AI_Enemy
 	void Start () {    
         eM = GetComponent<Enemy_Manager>();
         aiSensors = GetComponent<AI_Sensors>();
+        Damage = eM.Damage;
 	}
 
     public void GetBla()
@@ -36,7 +36,7 @@ public class AI_Enemy_Infected : AI_Enemy
 	// Update is called once per frame
     void Update()
     {
-
+        enemyStates = (EnemyStates)System.Enum.Parse(typeof(EnemyStates), eM.GetState());
         switch (enemyStates)
         {
             case EnemyStates.Movement:         

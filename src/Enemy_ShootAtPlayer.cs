@@ -44,8 +44,7 @@ public class Enemy_ShootAtPlayer : MonoBehaviour
 
         vectorToTarget = vectorToTarget - transform.position;
 
-        // Vector3.Angle is unsigned (0–180), so targets above and below the same line give the
-        // same angle.
-        angle = Vector3.Angle(transform.right, vectorToTarget);
+        // Clockwise from up, the axis the bullet is pushed along, to the target.
+        angle = Mathf.Atan2(vectorToTarget.x, vectorToTarget.y) * Mathf.Rad2Deg;
     }
 }

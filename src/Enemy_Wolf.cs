@@ -29,7 +29,7 @@ public class Enemy_Wolf : MonoBehaviour
     {
         plattformerCharacter2D = GetComponent<UnityStandardAssets._2D.PlatformerCharacter2D>();
         spriteRenderer = GetComponent<SpriteRenderer>();
-
+        scream = GetComponent<Scream>();
     }
     // Update is called once per frame
     void Update()
@@ -93,8 +93,7 @@ public class Enemy_Wolf : MonoBehaviour
             plattformerCharacter2D.StopMovement();
             findPlayer.FlipTowardsPlayer = false;
             gameObject.tag = "Flesh";
-            // scream is never assigned in this class, so this check keeps the call from running on
-            // null.
+            // A wolf without a Scream component dies silently.
             if (scream != null)
             {
                 scream.PlayScream();

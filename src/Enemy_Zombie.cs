@@ -27,7 +27,13 @@ public class Enemy_Zombie : MonoBehaviour
         {
             platformerCharacter2D.SimpleMove(-speed);
         }
-        if (sensorBox.WallDetected) platformerCharacter2D.Flip();
+        if (sensorBox.WallDetected)
+        {
+            platformerCharacter2D.Flip();
+            // Cleared so the turn happens once per wall; the sensor sets it again if a wall is
+            // still there after turning.
+            sensorBox.WallDetected = false;
+        }
     }
 
     void GetReferences()

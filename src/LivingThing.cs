@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Base for living enemies: activated once its Renderer is visible, deactivated when Health runs
+/// Base for living enemies: activated once its Renderer is visible, destroyed when Health runs
 /// out.
 /// </summary>
 public class LivingThing : MonoBehaviour
@@ -34,7 +34,7 @@ public class LivingThing : MonoBehaviour
         Health -= (int)_PosDamage.z;
         if (Health <= 0)
         {
-            gameObject.SetActive(false);
+            Destroy(gameObject);
         }
     }
 }

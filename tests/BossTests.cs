@@ -184,5 +184,7 @@ public class BossTests
         Assert.InRange(blast.transform.position.x - tree.transform.position.x, -3f, 2f);
         Host.Run(2.3f);
         Assert.False(blast.activeSelf);
+        Host.Run(5f);
+        Assert.DoesNotContain("Reload", tree.GetComponent<Animator>().triggers);
     }
 }

@@ -111,6 +111,7 @@ public class CreatureTests
         Assert.Equal("Dead", sprite.sprite.name);
         Assert.Equal("Flesh", wolf.tag);
         Assert.False(wolf.attackPlayerOnContact.activeSelf);
+        Assert.Equal("Scream", Assert.Single(wolf.GetComponent<AudioSource>().played).name);
     }
 
     [Fact]

@@ -62,8 +62,15 @@ public class EnemyAiTests
             Scene.Set(a, "WhatIsGround", (LayerMask)(1 << Scene.GroundLayer));
             Scene.Set(a, "WhatIsEnemy", (LayerMask)(1 << Scene.PlayerLayer));
         });
-        e.Add<Enemy_Manager>(m => { m.Speed = 2; m.AttackRate = 2; });
-        e.Add<AI_Enemy_Infected>();
+        e.Add<Enemy_Manager>(m => { m.Speed = 2; m.AttackRate = 2; m.Damage = 1; });
+        AttackBox Box(float x)
+        {
+            GameObject box = Scene.Obj("AttackBox", new Vector3(x, 0, 0), e.transform);
+            box.Add<SpriteRenderer>();
+            box.Add<BoxCollider2D>(c => { c.size = new Vector2(2, 1); c.isTrigger = true; });
+            return box.Add<AttackBox>(b => b.isRight = x > 0);
+        }
+        e.Add<AI_Enemy_Infected>(a => (a.attackBoxRight, a.attackBoxLeft) = (Box(1), Box(-1)));
         return e.On().GetComponent<Enemy_Manager>();
     }
 
@@ -71,7 +78,7 @@ public class EnemyAiTests
     public void Job18_WalkingEnemies()
     {
         Scene.New();
-        Level();
+        var p = Level();
         var m = Walker(12);
         var body = m.GetComponent<Rigidbody2D>();
         var anim = m.GetComponent<Animator>();
@@ -94,6 +101,9 @@ public class EnemyAiTests
         Assert.Contains("Attack", anim.triggers);
         Host.Run(0.9f);
         Assert.Equal("Movement", m.GetState());
+        Assert.Equal(2, p.Health.Health);
+        Host.Run(2);
+        Assert.Equal(1, p.Health.Health);
     }
 
     [Fact]
@@ -136,7 +146,8 @@ public class EnemyAiTests
         var slaves = All("Enemy");
         Assert.Equal(new[] { 2f, 4f }, Xs("Enemy"));
         master.SendMessage("ApplyDamage", new Vector3(0, 0, 1));
-        Assert.False(master.activeSelf);
+        Host.Step();
+        Assert.True(!master);
         Assert.All(slaves, s => Assert.False(s.activeSelf));
         Assert.False(spawner.gameObject.activeSelf);
     }
@@ -172,19 +183,19 @@ public class EnemyAiTests
     public void Job19_SimpleMoversAndShooters()
     {
         Scene.New();
+        var player = Level();
         var go = O("Patrol", 9, 9);
         go.Add<AI_Patrol>(p => { p.WayPoints = new[] { Point(0, 2), Point(4, 2) }; p.speed = 2; });
         go.On();
-        var gun = O("Shooter", 0, 0);
-        gun.Add<Enemy_ShootAtPlayer>(s => { s.PlayerPos = Point(3, 3); s.projectile = Prefab("Shot"); s.fireRate = 0.5f; });
+        var gun = O("Shooter", 4, 1);
+        gun.Add<Enemy_ShootAtPlayer>(s => { s.PlayerPos = player.Character.transform; s.projectile = Prefab("Shot"); s.fireRate = 0.5f; });
         gun.On();
         Host.Step();
-        var v = All("Shot").Single().GetComponent<Rigidbody2D>().velocity;
-        Assert.Equal(0.7071f, v.x, 3);
-        Assert.Equal(0.7071f, v.y, 3);
+        Assert.True(All("Shot").Single().GetComponent<Rigidbody2D>().velocity == Vector2.left);
+        player.Character.transform.position = new Vector3(8, 1, 0);
         Host.Run(0.98f);
         Assert.Equal(2f, go.transform.position.x, 3);
-        Assert.Equal(2, All("Shot").Length);
+        Assert.Equal(new[] { -1f, 1f }, All("Shot").Select(b => System.MathF.Round(b.GetComponent<Rigidbody2D>().velocity.x, 3)).OrderBy(x => x));
         Host.Run(1f);
         Assert.Equal(3.04f, go.transform.position.x, 3);
     }
@@ -343,7 +354,9 @@ public class EnemyAiTests
         Scene.New();
         var p = Level();
         var sound = Sound();
-        var spawner = Spawner(10, Prefab("Ghoul", "Enemy"), 2, s => { s.myOptions = EnemySpawn.Options.Spawnpoints; s.spawnPoints = new[] { Point(8, 1), Point(12, 1) }; s.spawnTrigger = Trigger(10); });
+        var ghoul = Prefab("Ghoul", "Enemy");
+        ghoul.gameObject.Add<LivingThing>(l => l.Health = 1);
+        var spawner = Spawner(10, ghoul, 2, s => { s.infiniteSpawning = true; s.myOptions = EnemySpawn.Options.Spawnpoints; s.spawnPoints = new[] { Point(8, 1), Point(12, 1) }; s.spawnTrigger = Trigger(10); });
         var sign = spawner.GetComponent<SpriteRenderer>();
         Host.Run(1f);
         Assert.Empty(sound.played);
@@ -353,6 +366,10 @@ public class EnemyAiTests
         Assert.Single(sound.played);
         Host.Run(5f);
         Assert.Equal(new[] { 8f, 12f }, Xs("Enemy"));
+        GameObject dead = All("Enemy")[0];
+        dead.SendMessage("ApplyDamage", new Vector3(0, 0, 1));
+        Host.Run(3f);
+        Assert.True(!dead && All("Enemy").Length == 2);
     }
 
     [Fact]

@@ -184,7 +184,7 @@ public class PauseAndVersusTests
         b.transform.position = new Vector3(30, 1, 0);
         bool right = a.GetComponent<PlatformerCharacter2D>().M_FacingRight();
         Scene.Block("Wall", new Vector3(right ? 0.7f : -0.7f, 1, 0), new Vector2(0.2f, 0.4f));
-        Host.Run(0.04f);
+        Host.Run(0.04f, 0.01f);
         Assert.NotEqual(right, a.GetComponent<PlatformerCharacter2D>().M_FacingRight());
         Assert.Equal(5f, Vx(a));
     }

@@ -51,7 +51,7 @@ public class PlayerWeaponTests
         Assert.Equal(95, p.Stamina.CurrentStamina);
         Host.Step();
         Assert.Equal(2, a.Health);
-        Assert.False(b.gameObject.activeSelf);
+        Assert.True(!b);
         Assert.Equal(3, behind.Health);
         Host.Run(1.2f);
         Assert.Equal(2, a.Health);
