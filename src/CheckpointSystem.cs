@@ -13,9 +13,9 @@ public class CheckpointSystem : MonoBehaviour
 
     private void Start()
     {
-        // Needs an object named "Player_1" at Start; otherwise Find returns null and this line
-        // throws.
-        PlayerPos = GameObject.Find("Player_1").GetComponent<Transform>();
+        // Needs an object at "Player_1/Character" at Start; otherwise Find returns null and this
+        // line throws.
+        PlayerPos = GameObject.Find("Player_1/Character").GetComponent<Transform>();
     }
 
     // Update is called once per frame

@@ -124,13 +124,14 @@ public class GameProgress : MonoBehaviour
     {
         // Points are multiplied by the current combo; with combo 3 a 10-point hit gives 30.
         Score += _scoreValue* Combo; 
+        tmp_Data.Score = Score;
     }
 
     public void ApplyCombo()
     {
         Combo++; 
-        // 200 ticks of 0.1 s each, about 20 seconds, before the timer runs out; nothing shown
-        // resets the combo when it reaches zero.
+        // 200 ticks of 0.1 s each, about 20 seconds, before the timer runs out; Update resets the
+        // combo when it reaches zero.
         ComboTimer = 200;
     }
 
@@ -170,6 +171,8 @@ public class GameProgress : MonoBehaviour
         if (Time.time > NextClockCounterForCombo)
         {
             ComboTimer--;
+            if (ComboTimer == 0)
+                ResetCombo();
             NextClockCounterForCombo = Time.time + 0.1f; 
         }
         

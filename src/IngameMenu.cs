@@ -20,6 +20,7 @@ public class IngameMenu : MonoBehaviour
     public void RestartScene()
     {
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+        Time.timeScale = 1f;
     }
     public void DeactivateObj()
     {

@@ -137,9 +137,11 @@ public class LevelFlowTests
         a.SetFirstKill();
         b.SetFirstKill();
         a.SetFirstKill();
-        Assert.Equal((20, 3, 200), (g.GetScore(), g.GetCombo(), g.GetComboTimer()));
+        Assert.Equal((20, 3, 200, 20), (g.GetScore(), g.GetCombo(), g.GetComboTimer(), T.Score));
         Host.Run(1);
         Assert.InRange(g.GetComboTimer(), 190, 192);
+        Host.Run(24);
+        Assert.Equal(1, g.GetCombo());
 
         Transform shot = Scene.Obj("Shot", new Vector3(5, 5, 0)).On().transform;
         g.CameraFollowObject(shot, 0.5f);
@@ -264,11 +266,11 @@ public class LevelFlowTests
     public void Checkpoints_F1ToF3_MovePlayerToTheirPoints()
     {
         Scene.New();
-        lv = Scene.Level(Vector3.zero, false);
+        lv = Scene.Level(Start, false);
         var points = new Transform[3];
         for (int i = 0; i < 3; i++) points[i] = Scene.Obj("Point", new Vector3(30 * i + 30, 1, 0)).On().transform;
         Scene.Obj("Checkpoints", Vector3.zero).Add<CheckpointSystem>(s => s.Checkpoints = points).gameObject.On();
-        Host.Step();
+        MoveTo(5);
         Input.SetKey(KeyCode.F3, true);
         Host.Step();
         Assert.Equal(new Vector3(90, 1, 0), P1);

@@ -111,12 +111,17 @@ public class MenuAndSaveTests
             saveMenu.On();
             lv = Scene.Level(new Vector3(0, 1, 0));
             lv.P1.Character.Add<SaveViaCheckpoint>();
+            EnemyTests.Musketeer("Musketeer", 1.2f);
             Scene.Zone("Checkpoint", new Vector3(5, 1, 0), new Vector2(2, 2), "Checkpoint").On();
             Scene.Zone("Sign", new Vector3(-5, 1, 0), new Vector2(2, 2), "Finish").On();
         });
         Host.LoadScene("Level_1");
         Host.Step();
         Assert.Equal((false, "1", "0"), (saveMenu.activeSelf, slots[0].text, slots[2].text));
+        Scene.Press("Player1_Attack");
+        Host.Run(0.3f);
+        Scene.Press("Player1_Attack");
+        Host.Step();
 
         Input.SetAxis("Player1_Vertical", 1);
         MoveTo(-5);
@@ -126,12 +131,11 @@ public class MenuAndSaveTests
 
         Input.SetAxis("Player1_Vertical", 0);
         T.EntryPoint = 2;
-        T.Score = 40;
         saveMenu.GetComponent<LoadAndSave>().SaveSlot(3);
         Assert.Equal("1", slots[2].text);
         Assert.Contains("\"levelNumber\":1", File.ReadAllText(Slot(3)));
         GameData d = saveMenu.GetComponent<LoadAndSave>().LoadFile(3);
-        Assert.Equal((2, 40, 100f, 3), (d.entryPoint, d.score, d.timePlayed, d.gameState));
+        Assert.Equal((2, 10, 100f, 3), (d.entryPoint, d.score, d.timePlayed, d.gameState));
 
         saveMenu.GetComponent<InteractWithPlayer>().PlayerControlsAfterSaving();
         Assert.Equal((false, true), (saveMenu.activeSelf, lv.P1.Control.enabled));

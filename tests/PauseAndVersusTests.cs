@@ -51,7 +51,7 @@ public class PauseAndVersusTests
         Press("Menu");
         Menu().RestartScene();
         Host.Run(0.04f);
-        Assert.Equal(("Level_1", 2, false), (Active, loads, menu.activeSelf));
+        Assert.Equal(("Level_1", 2, false, 1f), (Active, loads, menu.activeSelf, Time.timeScale));
         Press("Menu");
         Assert.True(menu.activeSelf);
         Menu().LoadMap();
