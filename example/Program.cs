@@ -1,5 +1,5 @@
 // The start: does the engine's part for one level. It builds the level as its scene would (with the
-// same builder the tests use), feeds scripted input for six seconds and prints, every 0.25 s, what
+// same builder the tests use), feeds scripted input for six seconds and prints, every 0.24 s, what
 // the game's own scripts computed. Bodies are not moved: the stand-in simulates no physics.
 using System;
 using System.Globalization;

@@ -234,8 +234,9 @@ namespace UnityEngine
 
         static object Invoke(MethodInfo m, object target, object[] args)
         {
+            // As the engine does, what a script throws is logged and the caller goes on.
             try { return m.Invoke(target, args); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+            catch (TargetInvocationException e) { Debug.LogError(e.InnerException); return null; }
         }
 
         internal static object Call(MonoBehaviour mb, string name)
@@ -252,6 +253,8 @@ namespace UnityEngine
         internal static void SendMessage(GameObject go, string name, object value, bool upwards)
         {
             bool received = false;
+            // No message reaches an object that is not active in the hierarchy.
+            if (go.activeInHierarchy)
             for (GameObject g = go; g != null; g = upwards ? g.transform.parent?.go : null)
                 foreach (Component c in g.components.ToArray())
                     if (c is MonoBehaviour && !c.destroyed && TryCall(c, name, value, true, out _)) received = true;
@@ -299,7 +302,10 @@ namespace UnityEngine
 
         static void Advance(Coroutine co)
         {
-            if (!co.routine.MoveNext()) { co.done = true; coroutines.Remove(co); return; }
+            bool more;
+            try { more = co.routine.MoveNext(); }
+            catch (Exception e) { Debug.LogError(e); more = false; }
+            if (!more) { co.done = true; coroutines.Remove(co); return; }
             co.readyFrame = Time.frameCount + 1;
             co.waitUntil = co.routine.Current is WaitForSeconds w ? frameTime + w.seconds : 0;
         }
