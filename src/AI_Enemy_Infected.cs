@@ -12,7 +12,8 @@ public class AI_Enemy_Infected : AI_Enemy
     AI_Sensors aiSensors; 
 
     /// <summary>
-    /// Follows the Enemy_Manager's state by name each frame (StartAttack, DealDamage, ReturnToMove).
+    /// Follows the Enemy_Manager's state by name each frame (StartAttack, DealDamage,
+    /// ReturnToMove).
     /// </summary>
     enum EnemyStates { Movement, GetHit, Attack, Locked, Attack_Anticipation, Dead, Ready}
     /// <summary>

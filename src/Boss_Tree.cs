@@ -36,7 +36,8 @@ public class Boss_Tree : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Off screen the state loop pauses, but ApplyDamage still works; after death it stays stopped.
+        // Off screen the state loop pauses, but ApplyDamage still works; after death it stays
+        // stopped.
         if (SpriteRenderer.isVisible && !isDead)
         {
             if (States == 0 && !CoroutineStarted)

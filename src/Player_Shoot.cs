@@ -265,7 +265,8 @@ public class Player_Shoot : MonoBehaviour
         if (CrossPlatformInputManager.GetButtonDown(_attackInput) || Input.GetMouseButtonDown(0) && !Input.GetMouseButton(1))
         {
 
-            // No sword attack while aiming or holding the spent gun, and only the first one while airborne.
+            // No sword attack while aiming or holding the spent gun, and only the first one while
+            // airborne.
             if (SwordAirSlashes == 0 && !isAiming && !doAim && !ForbidAttack && !GunInHand)
             {
                 // Delayed by 0.15 s so the shake follows the swing.
