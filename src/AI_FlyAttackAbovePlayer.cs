@@ -78,8 +78,12 @@ public class AI_FlyAttackAbovePlayer : MonoBehaviour {
     {
         if(isActive)
         {
-            // When not visible, the last velocity is left on the body.
             rb2D.velocity = newVelocity;               
+        }
+        else
+        {
+            // When not visible, it stops.
+            rb2D.velocity = Vector2.zero;
         }
     }
 }

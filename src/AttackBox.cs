@@ -53,12 +53,8 @@ public class AttackBox : MonoBehaviour
         { 
             if (_other.gameObject.tag == "Player")
             {
-            // The first player hit is cached, so later hits from this box always go to that same
-            // Player_Movement, even if a different player touches it.
-            if (playerMovement == null)
-                {
-                    playerMovement = _other.GetComponentInParent<Player_Movement>();
-                }
+            // The hit goes to the Player_Movement of the player that touches the box.
+            playerMovement = _other.GetComponentInParent<Player_Movement>();
                 
                 // Pushes the player away: a box on the right side gives false.
                 playerMovement.SetDamageDirection(!isRight);

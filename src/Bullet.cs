@@ -61,7 +61,7 @@ public class Bullet : MonoBehaviour
         float randX = UnityEngine.Random.Range(-1f, 1f);
         float randY = UnityEngine.Random.Range(-1f, 1f);
         Vector2 randVector = new Vector2(randX, randY);
-        rb2D.velocity = Vector2.Reflect(rb2D.velocity, randVector) * 0.8f;
+        rb2D.velocity = Vector2.Reflect(rb2D.velocity, randVector.normalized) * 0.8f;
         rb2D.gravityScale = 1f;
         Debug.Log("REFLECT");
     }

@@ -40,7 +40,7 @@ public class BulletManager : MonoBehaviour
         if (normalBullets > maxBullets)
         {
             LimitBullets();
-            // messageOnScreen is not null-checked here, unlike above.
+            if (messageOnScreen != null)
             messageOnScreen.DisplayText("Max Powder Charges");
         }
      
@@ -48,6 +48,7 @@ public class BulletManager : MonoBehaviour
 
     public void MessageMaxAmmo()
     {    
+        if (messageOnScreen != null)
         messageOnScreen.DisplayText("Max Powder Charges");
     }
 

@@ -43,21 +43,20 @@ public class CentralSoundEffects : MonoBehaviour
 
     private void Update()
     {
-        // GetKey is true on every frame the key stays held, so the load is requested on each of
-        // those frames.
-        if (Input.GetKey(KeyCode.F5))
+        // GetKeyDown is true only on the frame the key goes down, so a held key loads once.
+        if (Input.GetKeyDown(KeyCode.F5))
         {
             Application.LoadLevel("Demo_1");
         }
-        if (Input.GetKey(KeyCode.F6))
+        if (Input.GetKeyDown(KeyCode.F6))
         {
             Application.LoadLevel("Demo_2");
         }
-        if (Input.GetKey(KeyCode.F7))
+        if (Input.GetKeyDown(KeyCode.F7))
         {
             Application.LoadLevel("Demo_Bossfight");
         }
-        if (Input.GetKey(KeyCode.F8))
+        if (Input.GetKeyDown(KeyCode.F8))
         {
             Application.LoadLevel(Application.loadedLevel);
         }

@@ -47,9 +47,8 @@ public class Enemy_GravityAndJump : MonoBehaviour
     {
         if (!isGrounded)
         {
-            // Added once per Update with no deltaTime, so the speed gained per second scales with
-            // frame rate.
-            newVelocity += Vector2.down*gravity;
+            // gravity is the speed gained per second, whatever the frame rate.
+            newVelocity += Vector2.down*gravity*Time.deltaTime;
         }
 
         else
@@ -78,7 +77,7 @@ public class Enemy_GravityAndJump : MonoBehaviour
 
     public void Jump()
     {
-        // Adds jumpEnergy upward each frame for jumpTime seconds. Calling it again restarts the
+        // Adds jumpEnergy upward per second for jumpTime seconds. Calling it again restarts the
         // window.
         jumpTimer = Time.time + jumpTime;
         jump = true;
@@ -91,7 +90,7 @@ public class Enemy_GravityAndJump : MonoBehaviour
         {
             if (Time.time < jumpTimer)
             {
-                newVelocity += Vector2.up*jumpEnergy;
+                newVelocity += Vector2.up*jumpEnergy*Time.deltaTime;
             }
             else
             {

@@ -74,8 +74,9 @@ public class Enemy_Musketeer : MonoBehaviour
             if (sensorBox.PlayerDetected || sensorBox.WallDetected)
             {
                 // Stops on a detected player only on the outward leg; on the way back to StartPos
-                // only a wall stops the march.
-                if (PingPongStartPosEnemyPos)
+                // only a wall stops the march. Reload toggles the flag as an Aggro march starts, so
+                // false marks the outward leg; other marches keep it true and always stop.
+                if (AI != "Aggro" || !PingPongStartPosEnemyPos)
                 {
                     States = 0;
                     StopAllCoroutines();

@@ -61,8 +61,8 @@ public class Enemy_Pikinier : MonoBehaviour
                 moveToPosition = false;
             }
         }
-        // Unlike the musketeer, y is not flattened here, so a height difference can keep the 0.2
-        // arrival distance from being reached.
+        // As for the musketeer, the target is flattened to the pikeman's own height.
+        _destination.y = transform.position.y;
         Vector2 direction = _destination - transform.position;
         direction.Normalize();
         platformerCharacter2D.SimpleMove(direction.x);

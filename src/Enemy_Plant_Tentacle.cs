@@ -86,6 +86,9 @@ public class Enemy_Plant_Tentacle : MonoBehaviour
     {
         StopAllCoroutines();
         CoroutineStarted = false;
+        Earth.SetActive(false);
+        Tentacle.SetActive(false);
+        SpriteR.sprite = _NormalPlant;
     }
     public void ApplyDamage(Vector3 _PosDamage)
     {
@@ -93,8 +96,7 @@ public class Enemy_Plant_Tentacle : MonoBehaviour
         {
             Health--;
             particelBlood.Play();
-            // A hit stops the attack mid-way, which can leave Earth or Tentacle active and the
-            // attack sprite showing.
+            // A hit stops the attack mid-way and hides Earth and Tentacle again.
             StopParallelFunctions();
             if (Health <= 0)
             {

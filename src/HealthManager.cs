@@ -104,9 +104,9 @@ public class HealthManager : MonoBehaviour
         if (messageOnScreen != null)
         messageOnScreen.DisplayText("Blighted Heart!");
 
-        // Damage runs only when the count is exactly 2; z is 5, so 5 damage minus the 2 held
-        // hearts, a net loss of 3.
-        if (KrankesHerz == 2)
+        // Damage runs once the count reaches 2; z is 5, so 5 damage minus the 2 held hearts, a net
+        // loss of 3. A second heart taken while invincible counts, and the next one hurts.
+        if (KrankesHerz >= 2)
         {
             ApplyDamage(new Vector3(1, 1, 5));
         }

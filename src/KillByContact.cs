@@ -17,8 +17,9 @@ public class KillByContact : MonoBehaviour
 	}
 
     /// <summary>
-    /// Sends Damage as an int, unlike Bullet's Vector3. SendMessage requires a receiver, so a
-    /// target without ApplyDamage logs an error.
+    /// Sends Damage to a player as an int, and to an enemy as this position with the damage in z,
+    /// as Bullet does. SendMessage requires a receiver, so a target without ApplyDamage logs an
+    /// error.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D _other)
     {
@@ -30,7 +31,7 @@ public class KillByContact : MonoBehaviour
         if (_other.gameObject.tag == "Enemy")
         {
             Debug.Log("Bla");
-            _other.SendMessage("ApplyDamage", Damage);
+            _other.SendMessage("ApplyDamage", new Vector3(transform.position.x, transform.position.y, Damage));
         }
 
         Debug.Log(_other.name);

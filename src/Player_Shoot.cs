@@ -244,7 +244,7 @@ public class Player_Shoot : MonoBehaviour
         if (CrossPlatformInputManager.GetButtonDown(_secondaryAttackInput) && !isAiming && !doAim && !ForbidAttack)
         {
             Rigidbody2D BombsInstance = Instantiate(bomb, BulletSpawnRight.position, transform.rotation) as Rigidbody2D;
-            BombsInstance.AddForce(transform.forward * 10, ForceMode2D.Impulse);
+            BombsInstance.AddForce((platformerCharacter2D.M_FacingRight() ? Vector2.right : Vector2.left) * 10, ForceMode2D.Impulse);
         }
     }
 
@@ -521,6 +521,7 @@ public class Player_Shoot : MonoBehaviour
         // still needed.
         StopAllCoroutines();
         isReloading = false;
+        ReloadText.enabled = false;
     }
 
     void SetReloadingToFalse()

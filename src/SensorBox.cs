@@ -27,16 +27,10 @@ public class SensorBox : MonoBehaviour {
     }
     private void OnTriggerStay2D(Collider2D _other)
     {
-        // Each stay callback sets only its own flag, so a collider with another tag resets all
-        // three flags, even while a player, wall or enemy is still inside.
+        // Each stay callback sets only its own flag; a collider with another tag changes none.
         if (_other.gameObject.tag == "Player" ){PlayerDetected = true;}
         else if (_other.gameObject.tag == "Platform"){WallDetected = true;}
         else if (_other.gameObject.tag == "Enemy"){EnemyDetected = true;}
-        else {
-            PlayerDetected = false;
-            WallDetected = false;
-            EnemyDetected = false;
-        }
         
     }
 

@@ -35,7 +35,7 @@ public class CreatureTests
         var plant = t.Add<Enemy_Plant_Tentacle>(x =>
         {
             x.Earth = earth; x.Tentacle = tentacle; x._NormalPlant = new Sprite("Normal"); x._AttackPlant = new Sprite("Attack");
-            x.FindPlayer = t.GetComponent<Enemy_FindPlayer>(); x.DownTimeAfterShoot = 1; x.Health = 1;
+            x.FindPlayer = t.GetComponent<Enemy_FindPlayer>(); x.DownTimeAfterShoot = 1; x.Health = 2;
             x.animator = t.GetComponent<Animator>(); x.particelBlood = t.GetComponent<ParticleSystem>(); x.flesh = t.GetComponent<Flesh>();
         });
         t.On();
@@ -61,6 +61,10 @@ public class CreatureTests
         Host.Run(1);
         Assert.Equal("Normal", t.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(10, Shots().Length);
+        Assert.True(Until(() => tentacle.activeSelf, 2.5f));
+        plant.ApplyDamage(Vector3.zero);
+        Assert.False(tentacle.activeSelf);
+        Assert.Equal("Normal", t.GetComponent<SpriteRenderer>().sprite.name);
         plant.ApplyDamage(Vector3.zero);
         Host.Step();
         Assert.True(plant == null);

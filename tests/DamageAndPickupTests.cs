@@ -219,10 +219,17 @@ public class DamageAndPickupTests
         Assert.Equal(0, p.Health.KrankesHerz);
         Assert.Equal(2, p.Health.Health);
         Assert.NotNull(GameObject.Find("KrankesHerz(Clone)"));
+        p.Health.Health = 5;
+        Put<HealthBullet>(null);
+        Put<HealthBullet>(null);
+        Assert.Equal((2, 5), (p.Health.KrankesHerz, p.Health.Health));
+        Host.Run(1.2f);
+        Put<HealthBullet>(null);
+        Assert.Equal((0, 3), (p.Health.KrankesHerz, p.Health.Health));
     }
 
     [Fact]
-    public void IntDamage_FromContactAndCorpse_GoesThroughPlayerMovement()
+    public void IntDamage_FromContactAndCorpse_GoesThroughPlayerMovement_EnemiesTakeAPosition()
     {
         Player p = Hero();
         p.Health.ApplyKrankesHerz();
@@ -251,6 +258,10 @@ public class DamageAndPickupTests
         Host.Step();
         Assert.False(corpse.col2D.enabled || rb.simulated);
         Assert.True(rb.velocity == Vector2.zero);
+        GameObject enemy = Thing("Enemy", 20, 1);
+        enemy.Add<Rigidbody2D>();
+        Put<KillByContact>(k => k.Damage = 2, 20);
+        Assert.Equal(3, Hp(enemy));
     }
 
     [Fact]

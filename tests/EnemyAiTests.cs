@@ -128,6 +128,13 @@ public class EnemyAiTests
         box.DealDamage(1);
         Host.Step();
         Assert.Equal(1, p.Health.Health);
+        Player p2 = Scene.BuildPlayer("Player_2", new Vector3(10, 1, 0), "Player2_");
+        go.transform.position = new Vector3(10.5f, 1, 0);
+        Host.Run(0.1f);
+        box.InitNewDamage();
+        box.DealDamage(1);
+        Host.Step();
+        Assert.Equal((1, 2), (p.Health.Health, p2.Health.Health));
     }
 
     [Fact]
@@ -162,13 +169,15 @@ public class EnemyAiTests
         var body = go.Add<Rigidbody2D>();
         var g = go.Add<Enemy_GravityAndJump>(j =>
         {
-            j.gravity = 0.5f; j.jumpEnergy = 3; j.jumpTime = 0.2f;
+            j.gravity = 25; j.jumpEnergy = 150; j.jumpTime = 0.2f;
             j.GroundChecker = Scene.Obj("Feet", new Vector3(0, -1, 0), go.transform).transform;
             Scene.Set(j, "m_WhatIsGround", (LayerMask)(1 << Scene.GroundLayer));
         });
         go.On();
         Host.Run(0.1f);
         Assert.Equal(-2f, body.velocity.y, 4);
+        Host.Run(0.2f, 0.01f);
+        Assert.Equal(-7.25f, body.velocity.y, 4);
         go.transform.position = new Vector3(0, 1, 0);
         Host.Run(0.06f);
         Assert.Equal(0f, body.velocity.y);

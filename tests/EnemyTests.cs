@@ -151,7 +151,7 @@ public class EnemyTests
     [Fact]
     public void Musketeer_AggroAdvancesAndReturnsTrombonMarchesToAWall()
     {
-        NewLevel();
+        Level level = NewLevel();
         var a = Musketeer("Aggro", 4, "Aggro");
         var t = Musketeer("Trombon", 8, "Trombon");
         t.sensorBox = Sensor(t, 0.6f, 0.5f, new Vector2(0.4f, 0.4f));
@@ -159,6 +159,8 @@ public class EnemyTests
         Host.Step();
         Assert.Equal(-10, Velocity(t).x);
         Walk(t, -0.1f);
+        Scene.Zone("Leaf", t.sensorBox.transform.position, Vector2.one, "Untagged").On();
+        Host.Run(0.04f);
         Assert.True(t.sensorBox.WallDetected);
         Assert.InRange(t.transform.position.x, 6.9f, 7.1f);
 
@@ -171,6 +173,12 @@ public class EnemyTests
         Assert.True(a.GetComponent<PlatformerCharacter2D>().M_FacingRight());
         Walk(a, 0.1f);
         Assert.InRange(a.transform.position.x, 3.8f, 4.2f);
+        a.sensorBox = Sensor(a, 0.6f, 0.5f, new Vector2(0.4f, 0.4f));
+        Assert.True(Until(() => Anim(a).GetBool("Move"), 4));
+        level.P1.Character.transform.position = a.transform.position + new Vector3(-0.8f, 0, 0);
+        Host.Run(0.04f);
+        Assert.True(a.sensorBox.PlayerDetected);
+        Assert.False(Anim(a).GetBool("Move"));
     }
 
     [Fact]

@@ -78,7 +78,7 @@ public class PlayerMovementTests
     }
 
     [Fact]
-    public void GhostJump_OpensFor0_2sAfterWalkingOffAnEdge()
+    public void GhostJump_OpensFor0_2sAfterWalkingOffAnEdge_NotAfterAJump()
     {
         foreach ((float wait, float jump) in new[] { (0.1f, 8f), (0.3f, 0f) })
         {
@@ -89,6 +89,14 @@ public class PlayerMovementTests
             Host.Step();
             Assert.Equal(jump, p.Body.velocity.y, 3);
         }
+        Player q = Ready();
+        Scene.Press(Jump);
+        Host.Run(0.1f);
+        MoveTo(q, 0, 3);
+        Host.Run(0.16f);
+        Scene.Press(Jump);
+        Host.Step();
+        Assert.Equal(8, q.Body.velocity.y, 3);
     }
 
     [Fact]

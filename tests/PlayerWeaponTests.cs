@@ -222,6 +222,7 @@ public class PlayerWeaponTests
         Host.Run(0.1f);
         Scene.Press(Bomb);
         Assert.Equal(2, Bombs().Length);
+        Assert.All(Bombs(), b => Assert.Equal(new Vector2(10, 0), b.GetComponent<Rigidbody2D>().velocity));
         p.Character.transform.position = new Vector3(-6, 1, 0);
         Host.Run(0.7f);
         Assert.Equal(2, Bombs().Length);

@@ -69,13 +69,14 @@ namespace UnityStandardAssets._2D
 
         /// <summary>
         /// Called from Move on each physics step. When the previous call was grounded and this one
-        /// is not, and no jump was asked for, ghostJump opens for 0.2 s.
+        /// is not, no jump was asked for and the body is not rising from one, ghostJump opens for
+        /// 0.2 s.
         /// </summary>
         public void CheckForGhostJump(bool _jump)
         {
             if(!m_Grounded)
             {
-                if(lastFrame && !_jump)
+                if(lastFrame && !_jump && m_Rigidbody2D.velocity.y <= 0)
                 {
                     Debug.Log("GhostJump");
                     ghostJump = true;
