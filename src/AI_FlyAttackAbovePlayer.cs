@@ -54,13 +54,13 @@ public class AI_FlyAttackAbovePlayer : MonoBehaviour {
             // from the bob.
             Vector2 targetPos = new Vector2(Target.position.x, transform.position.y);
             newVelocity = targetPos - currentPos; 
-            float sqrtMagnitude = newVelocity.sqrMagnitude;
+            float sqrMagnitude = newVelocity.sqrMagnitude;
                 // Within 1 unit on x (squared distance under 1) it waits 1 s with zero velocity.
-                if(sqrtMagnitude < 1)
+                if(sqrMagnitude < 1)
                 {
                     SetWaiting(1f);
                 }        
-                Debug.Log(sqrtMagnitude);
+                Debug.Log(sqrMagnitude);
             newVelocity += new Vector2 (0, FlipFlopHeight); 
             // After normalising, the speed stays the same whatever the distance.
             newVelocity.Normalize();

@@ -84,16 +84,16 @@ public class AI_Sensors : MonoBehaviour
     bool ScanProcess (Transform _position, LayerMask _layerMask, string _checkFor, float _scanLenght)
     {
 
-        RaycastHit2D Ray;
+        RaycastHit2D hit;
         if (LookRight)
-           Ray = Physics2D.Raycast(_position.position, Vector2.right, _scanLenght, _layerMask);
+           hit = Physics2D.Raycast(_position.position, Vector2.right, _scanLenght, _layerMask);
          else
-           Ray = Physics2D.Raycast(_position.position, Vector2.left, _scanLenght, _layerMask);
+           hit = Physics2D.Raycast(_position.position, Vector2.left, _scanLenght, _layerMask);
 
 
-        if (Ray.collider != null)
+        if (hit.collider != null)
         {
-            if (Ray.collider.tag == _checkFor)
+            if (hit.collider.tag == _checkFor)
             {
                 return true; 
             }

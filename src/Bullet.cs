@@ -82,13 +82,13 @@ public class Bullet : MonoBehaviour
         )
         {
             //Set position of enemy target
-            var GetEnemyPositionVec3 = transform.position;
+            var positionAndDamage = transform.position;
             // Damage rides in z so one Vector3 can carry both the hit position and the damage,
             // since SendMessageUpwards passes a single argument.
-            GetEnemyPositionVec3.z = Damage;
+            positionAndDamage.z = Damage;
 
             //Send message up to enemy parent
-            _other.SendMessageUpwards("ApplyDamage", GetEnemyPositionVec3);
+            _other.SendMessageUpwards("ApplyDamage", positionAndDamage);
 
             //Impact or blood FX after contact
             if (spawnOnContact_Enemy != null)

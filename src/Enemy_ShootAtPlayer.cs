@@ -32,8 +32,8 @@ public class Enemy_ShootAtPlayer : MonoBehaviour
     private void CreateBullet(Vector3 Pos, int _damage, float _speed, float _degree)
     {
         // Euler z is counterclockwise; the bullet is pushed along its rotated local up axis.
-        float degreeX = _degree*(-1);
-        Rigidbody2D bullet = Instantiate(projectile, Pos, Quaternion.Euler(new Vector3(0f, 0f, degreeX)));
+        float degreeZ = _degree*(-1);
+        Rigidbody2D bullet = Instantiate(projectile, Pos, Quaternion.Euler(new Vector3(0f, 0f, degreeZ)));
         // An impulse of _speed, so the change in velocity is _speed divided by the bullet's mass.
         bullet.AddForce(bullet.transform.up*_speed, ForceMode2D.Impulse);
     }

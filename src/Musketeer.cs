@@ -45,9 +45,9 @@ public class Musketeer : MonoBehaviour
         if (Input.GetButtonUp("A"))
         {
             // The int overload excludes the upper bound, so the spread is -3 to 2 degrees.
-            int _chance = Random.Range(-3, 3);
+            int _spread = Random.Range(-3, 3);
 
-            CreateBullet(transform.position, 1, 1, -90 + _chance);
+            CreateBullet(transform.position, 1, 1, -90 + _spread);
         }
 
 

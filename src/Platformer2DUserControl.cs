@@ -144,8 +144,8 @@ public class Platformer2DUserControl : MonoBehaviour
     private void EdgeHandling()
     {
 
-        RaycastHit2D hitright;
-        RaycastHit2D hitleft;
+        RaycastHit2D wallHit;
+        RaycastHit2D topHit;
 
         if (m_Character.M_FacingRight())
         {
@@ -155,10 +155,8 @@ public class Platformer2DUserControl : MonoBehaviour
             Vector3 rayPoint = transform.position + new Vector3(0, _raylength2 / 2, 0);
             // The downward ray runs from 0.5 above the origin to 0.5 below it, 0.5 units ahead.
             Vector3 rayPoint2 = transform.position + new Vector3(_raylength, _raylength2 / 2, 0);
-            // hitright is always the forward wall ray and hitleft the downward ray, whichever way
-            // the player faces.
-            hitright = Physics2D.Raycast(rayPoint, Vector2.right, _raylength, WhatIsEdge);
-            hitleft = Physics2D.Raycast(rayPoint2, new Vector2(0, -1), _raylength2, WhatIsEdge);
+            wallHit = Physics2D.Raycast(rayPoint, Vector2.right, _raylength, WhatIsEdge);
+            topHit = Physics2D.Raycast(rayPoint2, new Vector2(0, -1), _raylength2, WhatIsEdge);
             Debug.DrawRay(rayPoint, new Vector2(_raylength, 0), Color.red);
             Debug.DrawRay(rayPoint2, new Vector2(0, -_raylength2), Color.blue);
         }
@@ -169,8 +167,8 @@ public class Platformer2DUserControl : MonoBehaviour
             //wall
             Vector3 rayPoint = transform.position + new Vector3(0, _raylength2 / 2, 0);
             Vector3 rayPoint2 = transform.position + new Vector3(-_raylength, _raylength2 / 2, 0);
-            hitright = Physics2D.Raycast(rayPoint, Vector2.left, _raylength, WhatIsEdge);
-            hitleft = Physics2D.Raycast(rayPoint2, new Vector2(0, -1), _raylength2, WhatIsEdge);
+            wallHit = Physics2D.Raycast(rayPoint, Vector2.left, _raylength, WhatIsEdge);
+            topHit = Physics2D.Raycast(rayPoint2, new Vector2(0, -1), _raylength2, WhatIsEdge);
             Debug.DrawRay(rayPoint, new Vector2(-_raylength, 0), Color.red);
             Debug.DrawRay(rayPoint2, new Vector2(0, -_raylength2), Color.blue);
         }
@@ -178,8 +176,8 @@ public class Platformer2DUserControl : MonoBehaviour
         //ledge
 
 
-        RaycastHit2D hitright2; //Hg
-        RaycastHit2D hitleft2;//Hg
+        RaycastHit2D highWallHit; //Hg
+        RaycastHit2D highTopHit;//Hg
         if (m_Character.M_FacingRight())
         {
             float _raylength = 0.35f;
@@ -188,8 +186,8 @@ public class Platformer2DUserControl : MonoBehaviour
             Vector3 rayPoint = transform.position + new Vector3(0, 1.8f, 0);
             // The downward ray runs from 1.8 to 1.1 above the origin, 0.35 units ahead.
             Vector3 rayPoint2 = transform.position + new Vector3(_raylength , 1.8f, 0);
-            hitright2 = Physics2D.Raycast(rayPoint, Vector2.right, _raylength, WhatIsEdge);
-            hitleft2 = Physics2D.Raycast(rayPoint2, new Vector2(0, -1), _raylength2, WhatIsEdge);
+            highWallHit = Physics2D.Raycast(rayPoint, Vector2.right, _raylength, WhatIsEdge);
+            highTopHit = Physics2D.Raycast(rayPoint2, new Vector2(0, -1), _raylength2, WhatIsEdge);
             Debug.DrawRay(rayPoint, new Vector2(_raylength, 0), Color.red);
             Debug.DrawRay(rayPoint2, new Vector2(0, -_raylength2), Color.green);
 
@@ -201,8 +199,8 @@ public class Platformer2DUserControl : MonoBehaviour
             //wall
             Vector3 rayPoint = transform.position + new Vector3(0, 1.8f, 0);
             Vector3 rayPoint2 = transform.position + new Vector3(-_raylength, 1.8f, 0);
-            hitright2 = Physics2D.Raycast(rayPoint, Vector2.left, _raylength, WhatIsEdge);
-            hitleft2 = Physics2D.Raycast(rayPoint2, new Vector2(0, -1), _raylength2, WhatIsEdge);
+            highWallHit = Physics2D.Raycast(rayPoint, Vector2.left, _raylength, WhatIsEdge);
+            highTopHit = Physics2D.Raycast(rayPoint2, new Vector2(0, -1), _raylength2, WhatIsEdge);
             Debug.DrawRay(rayPoint, new Vector2(-_raylength, 0), Color.red);
             Debug.DrawRay(rayPoint2, new Vector2(0, -_raylength2), Color.green);
         }
@@ -258,9 +256,9 @@ public class Platformer2DUserControl : MonoBehaviour
 
         // A hang needs a top surface with no wall in front, a ready timer, no current hang, no
         // ceiling, no ladder, no reload and no gun in hand.
-        if (hitleft2) // Hg
+        if (highTopHit) // Hg
         {
-            if (!hitright2)
+            if (!highWallHit)
             {
                 if(inActiveTimer.readyForAction)
                 {
@@ -281,11 +279,11 @@ public class Platformer2DUserControl : MonoBehaviour
                                     // The player hangs 0.3 units back from and 1.5 below the ledge
                                     // point, for example a point (10, 5) facing right gives (9.7,
                                     // 3.5).
-                                    HangPosition = hitleft2.point + new Vector2(-0.3f, -1.5f);
+                                    HangPosition = highTopHit.point + new Vector2(-0.3f, -1.5f);
                                 }
                                 else
                                 {
-                                    HangPosition = hitleft2.point + new Vector2(0.3f, -1.5f);
+                                    HangPosition = highTopHit.point + new Vector2(0.3f, -1.5f);
                                 }
                                 transform.position = HangPosition;
                                 wasOnHighEdge = false;
@@ -303,7 +301,7 @@ public class Platformer2DUserControl : MonoBehaviour
             }
         }
 
-        if (hitleft && !m_playerShoot.isReloading && !hitright)
+        if (topHit && !m_playerShoot.isReloading && !wallHit)
         {
             // ForcedClimbSmallEdge lets the end of a high-edge climb finish here without up being
             // held.
@@ -320,13 +318,13 @@ public class Platformer2DUserControl : MonoBehaviour
                     // The climb goes up to 1 unit above the edge point, 0.5 back, then forward to
                     // 0.1 past it. For example, the point (10, 2) facing right gives (9.5, 3) and
                     // then (10.1, 3).
-                    FirstPos = hitleft.point + new Vector2(-0.5f, 1);
-                    SecondPos = hitleft.point + new Vector2(0.1f, 1);
+                    FirstPos = topHit.point + new Vector2(-0.5f, 1);
+                    SecondPos = topHit.point + new Vector2(0.1f, 1);
                 }
                 else
                 {
-                    FirstPos = hitleft.point + new Vector2(0.5f, 1);
-                    SecondPos = hitleft.point + new Vector2(-0.1f, 1);
+                    FirstPos = topHit.point + new Vector2(0.5f, 1);
+                    SecondPos = topHit.point + new Vector2(-0.1f, 1);
                 }
 
                 ClimbWallState = 1;// Go_Up

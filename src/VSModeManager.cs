@@ -81,9 +81,9 @@ public class VSModeManager : MonoBehaviour
         // The pool is fixed at Zombies_NR; when all are active, spawns are skipped until one dies.
         for (int i = 0; i < Zombies_NR; i++)
         {
-            Rigidbody2D bullet;
-            bullet = Instantiate(zombiePrefab, ZombieSpawn.position, transform.rotation) as Rigidbody2D;
-            zombies[i] = bullet.gameObject.GetComponent<Enemy_Zombie>();
+            Rigidbody2D zombieBody;
+            zombieBody = Instantiate(zombiePrefab, ZombieSpawn.position, transform.rotation) as Rigidbody2D;
+            zombies[i] = zombieBody.gameObject.GetComponent<Enemy_Zombie>();
             zombies[i].gameObject.SetActive(false);
 
              

@@ -47,16 +47,16 @@ namespace UnityStandardAssets._2D
         {
             if (target != null)
             {
-                var x = (target.position - m_LastTargetPosition).x;
+                var xMoveDelta = (target.position - m_LastTargetPosition).x;
 
                 // The lead snaps to ±lookAheadFactor only while the target moves more than the
                 // threshold in x per frame. Otherwise it decays to zero at lookAheadReturnSpeed
                 // units per second.
-                bool updateLookAheadTarget = Mathf.Abs(x) > lookAheadMoveThreshold;
+                bool updateLookAheadTarget = Mathf.Abs(xMoveDelta) > lookAheadMoveThreshold;
 
                 if (updateLookAheadTarget)
                 {
-                    m_LookAheadPos = lookAheadFactor*Vector3.right*Mathf.Sign(x);
+                    m_LookAheadPos = lookAheadFactor*Vector3.right*Mathf.Sign(xMoveDelta);
                 }
                 else
                 {
