@@ -48,7 +48,6 @@ public class AI_FlyAttackAbovePlayer : MonoBehaviour {
 
         if (isActive && !doWaiting)
         {
-            float targetXPos = Target.position.x;
             Vector2 currentPos = new Vector2(transform.position.x, transform.position.y);
             // Uses the enemy's own y, so the pull is horizontal and the height change comes only
             // from the bob.

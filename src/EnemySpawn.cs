@@ -152,7 +152,6 @@ public class EnemySpawn : MonoBehaviour
             return;
         }
 
-        Transform trans = transform;
         Vector3 SpawnPos = Vector3.zero;
 
         if (myOptions == Options.Spawnpoints)

@@ -615,7 +615,7 @@ public class Platformer2DUserControl : MonoBehaviour
             // When the upward ray no longer finds a ladder, the player has reached the top.
             // LadderToPlatform then lifts the player 2 units onto the platform under a 1 s
             // lockout.
-            if(!(bool)hitVertical.collider && AtLadder)
+            if(hitVertical.collider == null && AtLadder)
             {
                 LadderToPlatformPosition = transform.position + new Vector3(0, 2,0 );
                 ClimbLadderUp = true;
